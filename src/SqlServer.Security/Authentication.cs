@@ -28,7 +28,7 @@ namespace Peldevio.SqlServer
         [SqlFunction(IsDeterministic = false, IsPrecise = true)]
         public static SqlString GeneratePassword(int length)
         {
-            return new SqlString(SecurePassword.CreateSalt(length));
+            return new SqlString(SecurePassword.CreateSalt(length).Substring(0, length));
         }
 
         /// <summary>
