@@ -18,7 +18,7 @@ namespace Peldevio.Afx.Security
         /// <returns>The securely hashed result of the password as an encrypted password hash.</returns>
         public static string Hash(string password)
         {
-            var hash = (HashAlgorithm)new SHA1Managed();
+            var hash = new SHA1Managed();
             var data = hash.ComputeHash(Encoding.UTF8.GetBytes(password));
             return Convert.ToBase64String(data);
         }
